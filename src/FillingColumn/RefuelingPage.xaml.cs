@@ -250,9 +250,9 @@ namespace FillingColumn
                     double amountFilletLitres = Convert.ToDouble(SavingCard.Balance) / CurrentFuel.Price;
                     double lowCost = Math.Truncate(amountFilletLitres) * CurrentFuel.Price;
 
-                    bool isCreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 3) != null ? true : false;
+                    bool isCreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1) != null ? true : false;
                     decimal amountRub = cost - SavingCard.Balance;
-                    if (Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 3).Balance < amountRub)
+                    if (Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1)?.Balance < amountRub)
                     {
                         isCreditCard = false;
                     }
@@ -264,7 +264,7 @@ namespace FillingColumn
                             return;
                         case 1:
                             PaymentBankCard(cost, amount, FuelID);
-                            break;
+                            return;
                         case 2:
                             amount = Convert.ToInt32(Math.Truncate(amountFilletLitres));
                             cost = (decimal)lowCost;
@@ -312,7 +312,7 @@ namespace FillingColumn
             }
             else
             {
-                RootDataOfCard CreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 2);
+                RootDataOfCard CreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1);
                 if (CreditCard.Balance < cost)
                 {
                     MessageBox.Show("Не достаточно средств на карте", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -396,7 +396,7 @@ namespace FillingColumn
                 TbCost.Visibility = Visibility.Visible;
                 TxtCost.Visibility = Visibility.Hidden;
             }
-            if (CmbTypeOfRefueling.SelectedIndex == 3)
+            if (CmbTypeOfRefueling.SelectedIndex == 2)
             {
                 TbAmount.Visibility = Visibility.Visible;
                 TxtAmount.Visibility = Visibility.Hidden;
