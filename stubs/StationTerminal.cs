@@ -1,6 +1,6 @@
 // Заглушка: терминал АЗС, с которым говорит колонка (StartWorkPage.ConnectToServer, RefuelingPage.FindCar и PostDataOfPayment).
 // Рабочая замена: данные АЗС и автомобилей читает при запуске из StationData.json и меняет их в памяти.
-// TCP, один запрос на соединение, текст UTF-8 без разделителя; ответ одной записью.
+// TCP, один запрос на соединение, текст UTF-8 без разделителя; после ответа терминал закрывает свою сторону.
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -21,10 +21,6 @@ namespace FillingColumn.Stubs
         private readonly JObject station;
         private readonly JArray cars;
         private readonly object locker = new object();
-        /// <summary>
-        /// JSON ответа только из ASCII: колонка собирает ответ по 256 байт и не склеила бы разрезанный символ
-        /// </summary>
-        private readonly JsonSerializerSettings asciiJson = new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii };
 
         public StationTerminal(JObject data)
         {
@@ -67,6 +63,7 @@ namespace FillingColumn.Stubs
                 Console.WriteLine("Терминал: {0}\n  -> {1}", request, answer);
                 byte[] data = Encoding.UTF8.GetBytes(answer);
                 stream.Write(data, 0, data.Length);
+                client.Client.Shutdown(SocketShutdown.Send);
                 while (stream.Read(buffer, 0, buffer.Length) > 0)
                 {
                     // ждём, пока колонка закроет свою сторону
@@ -105,13 +102,13 @@ namespace FillingColumn.Stubs
             {
                 if (request == RequestOfGasStation)
                 {
-                    return JsonConvert.SerializeObject(station, asciiJson);
+                    return JsonConvert.SerializeObject(station);
                 }
                 if (request.StartsWith(RequestOfCamera))
                 {
                     string carNumber = (string)JObject.Parse(request.Substring(RequestOfCamera.Length))["CarNumber"];
                     JToken car = cars.FirstOrDefault(x => string.Equals((string)x["CarNumber"], carNumber, StringComparison.OrdinalIgnoreCase));
-                    return JsonConvert.SerializeObject(car, asciiJson);
+                    return JsonConvert.SerializeObject(car);
                 }
                 if (request.StartsWith(RequestOfPayment))
                 {

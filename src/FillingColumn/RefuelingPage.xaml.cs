@@ -57,7 +57,7 @@ namespace FillingColumn
         /// Отправляет данные распознанного номера машины в терминал на АЗС, в ответ получаем информацию о автомобиле
         /// </summary>
         /// <param name="JsonDataOfCamera">Данные распознаных номеров</param>
-        public async void FindCar(string JsonDataOfCamera)
+        public void FindCar(string JsonDataOfCamera)
         {
             string IDGasStation = Helper.CurrentGasStation.GasStationID.ToString();
             if (IDGasStation.Length == 1)
@@ -73,13 +73,15 @@ namespace FillingColumn
             socket.Send(data);
             data = new byte[256];
             StringBuilder builder = new StringBuilder();
+            Decoder decoder = Encoding.UTF8.GetDecoder();
+            char[] chars = new char[Encoding.UTF8.GetMaxCharCount(data.Length)];
             int bytes = 0;
             do
             {
                 bytes = socket.Receive(data, data.Length, 0);
-                builder.Append(Encoding.UTF8.GetString(data, 0, bytes));
+                builder.Append(chars, 0, decoder.GetChars(data, 0, bytes, chars, 0));
             }
-            while (socket.Available > 0);
+            while (bytes > 0);
             Helper.FindCar = JsonConvert.DeserializeObject<RootDataOfCar>(builder.ToString());
             AddTypeOFRefueling();
             socket.Shutdown(SocketShutdown.Both);
@@ -112,8 +114,14 @@ namespace FillingColumn
                     }
                 }
             }
-            CmbTypeOfPayment.ItemsSource = TypeOfPayment;
-            CmbTypeOfRefueling.ItemsSource = TypeOfRefuling;
+            if (CmbTypeOfPayment.ItemsSource == null || !TypeOfPayment.SequenceEqual(CmbTypeOfPayment.ItemsSource.Cast<string>()))
+            {
+                CmbTypeOfPayment.ItemsSource = TypeOfPayment;
+            }
+            if (CmbTypeOfRefueling.ItemsSource == null)
+            {
+                CmbTypeOfRefueling.ItemsSource = TypeOfRefuling;
+            }
         }
         /// <summary>
         /// Открывает окно для ручного ввода данных банковской карты
@@ -132,7 +140,11 @@ namespace FillingColumn
         /// <param name="e"></param>
         private void BtnPayment_Click(object sender, RoutedEventArgs e)
         {
-            if (TbAmount.Text == string.Empty && CmbTypeOfRefueling.SelectedIndex == 0)
+            if (CmbTypeOfFuel.SelectedItem == null || CmbTypeOfRefueling.SelectedIndex == -1 || CmbTypeOfPayment.SelectedValue == null)
+            {
+                MessageBox.Show("Не выбран вид топлива, заправки или оплаты", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            else if (TbAmount.Text == string.Empty && CmbTypeOfRefueling.SelectedIndex != 1)
             {
                 MessageBox.Show("Не указан объём топлива", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -146,7 +158,7 @@ namespace FillingColumn
             }
             else
             {
-                decimal cost = TbCost.Text == "" ? Convert.ToDecimal(TxtCost.Text.Split(' ')[0]) : Convert.ToDecimal(TbCost.Text);
+                decimal cost = Convert.ToDecimal(TxtCost.Text.Split(' ')[0]);
                 int amount = TbAmount.Text == "" ? Convert.ToInt32(TxtAmount.Text.Split(' ')[0]) : Convert.ToInt32(TbAmount.Text);
                 int FuelID = (CmbTypeOfFuel.SelectedItem as FuelInCurrentGasStation).IDFuelType;
                 switch (CmbTypeOfPayment.SelectedValue.ToString())
@@ -172,7 +184,7 @@ namespace FillingColumn
         public async void PaymentBankCard(decimal cost, int amount, int FuelID)
         {
             Helper.EnterPIN = string.Empty;
-            if (Helper.EnterBankCard == null && (Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 2) == null))
+            if (Helper.EnterBankCard == null && (Helper.FindCar?.CardOfCars?.FirstOrDefault(x => x.IDCardType == 2) == null))
             {
                 MessageBox.Show("Введите информацию о карте", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
@@ -204,7 +216,16 @@ namespace FillingColumn
             HttpClient BankClient = new HttpClient();
             string Json = JsonConvert.SerializeObject(BankPayment);
             var content = new StringContent(Json, Encoding.UTF8);
-            HttpResponseMessage response = await BankClient.PostAsync("http://127.0.0.1:8081/pay", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await BankClient.PostAsync("http://127.0.0.1:8081/pay", content);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("Нет ответа от банка", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             string ResponseMessage = await response.Content.ReadAsStringAsync();
             MessageBox.Show(ResponseMessage == null ? "" : ResponseMessage, "Информация", MessageBoxButton.OK, MessageBoxImage.Information);
             if (ResponseMessage.Contains("Отклонено")) return;
@@ -349,30 +370,39 @@ namespace FillingColumn
         /// <param name="JsonDataOfPayment">Данные по оплате и заправке</param>
         public async void PostDataOfPayment(string JsonDataOfPayment)
         {
-            string IDGasStation = Helper.CurrentGasStation.GasStationID.ToString();
-            if (IDGasStation.Length == 1)
+            try
             {
-                IDGasStation = IDGasStation.Insert(0, "0");
+                string IDGasStation = Helper.CurrentGasStation.GasStationID.ToString();
+                if (IDGasStation.Length == 1)
+                {
+                    IDGasStation = IDGasStation.Insert(0, "0");
+                }
+                string port = "102" + IDGasStation;
+                IPEndPoint IpPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), Convert.ToInt32(port));
+                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket.Connect(IpPoint);
+                string request = "POST data of payment=" + JsonDataOfPayment;
+                byte[] data = Encoding.UTF8.GetBytes(request);
+                socket.Send(data);
+                data = new byte[256];
+                StringBuilder builder = new StringBuilder();
+                Decoder decoder = Encoding.UTF8.GetDecoder();
+                char[] chars = new char[Encoding.UTF8.GetMaxCharCount(data.Length)];
+                int bytes = 0;
+                do
+                {
+                    bytes = socket.Receive(data, data.Length, 0);
+                    builder.Append(chars, 0, decoder.GetChars(data, 0, bytes, chars, 0));
+                }
+                while (bytes > 0);
+                MessageBox.Show(builder.ToString());
+                socket.Shutdown(SocketShutdown.Both);
+                socket.Close();
             }
-            string port = "102" + IDGasStation;
-            IPEndPoint IpPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), Convert.ToInt32(port));
-            Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            socket.Connect(IpPoint);
-            string request = "POST data of payment=" + JsonDataOfPayment;
-            byte[] data = Encoding.UTF8.GetBytes(request);
-            socket.Send(data);
-            data = new byte[256];
-            StringBuilder builder = new StringBuilder();
-            int bytes = 0;
-            do
+            catch (Exception)
             {
-                bytes = socket.Receive(data, data.Length, 0);
-                builder.Append(Encoding.UTF8.GetString(data, 0, bytes));
+                MessageBox.Show("Нет ответа от АЗС", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            while (socket.Available > 0);
-            MessageBox.Show(builder.ToString());
-            socket.Shutdown(SocketShutdown.Both);
-            socket.Close();
         }
         /// <summary>
         /// Отслеживает изминения в ComboBox. В зависимости от выбранного типа заправки TextBox-ы для указания количества л.топлива или денег меняются
@@ -381,6 +411,8 @@ namespace FillingColumn
         /// <param name="e"></param>
         private void CmbTypeOfRefueling_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            TbAmount.Text = "";
+            TbCost.Text = "";
             if (CmbTypeOfRefueling.SelectedIndex == 0)
             {
                 TbAmount.Visibility = Visibility.Visible;
@@ -402,7 +434,7 @@ namespace FillingColumn
                 TxtAmount.Visibility = Visibility.Hidden;
                 TbCost.Visibility = Visibility.Hidden;
                 TxtCost.Visibility = Visibility.Visible;
-                TbAmount.Text = Helper.FindCar.VolumeTank.ToString();
+                TbAmount.Text = Helper.FindCar?.VolumeTank.ToString() ?? string.Empty;
             }
         }
         /// <summary>
@@ -412,7 +444,7 @@ namespace FillingColumn
         /// <param name="e"></param>
         private void TbAmount_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (TbAmount.Text.Length == 0)
+            if (TbAmount.Text.Length == 0 || CmbTypeOfFuel.SelectedItem == null)
             {
                 TxtErroreMessage.Visibility = Visibility.Hidden;
                 TxtCost.Text = string.Empty;
@@ -438,19 +470,19 @@ namespace FillingColumn
         /// <param name="e"></param>
         private void TbCost_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (TbCost.Text.Length == 0)
+            if (TbCost.Text.Length == 0 || CmbTypeOfFuel.SelectedItem == null)
             {
                 TxtErroreMessage.Visibility = Visibility.Hidden;
                 TxtAmount.Text = string.Empty;
             }
 
-            else if (!TbCost.Text.Any(char.IsLetter))
+            else if (double.TryParse(TbCost.Text, out double sum))
             {
                 TxtErroreMessage.Visibility = Visibility.Hidden;
                 FuelInCurrentGasStation CurrentFuel = CmbTypeOfFuel.SelectedItem as FuelInCurrentGasStation;
-                double amountFilletLitres = Convert.ToDouble(TbCost.Text) / CurrentFuel.Price;
+                double amountFilletLitres = sum / CurrentFuel.Price;
                 double lowCost = Math.Truncate(amountFilletLitres) * CurrentFuel.Price;
-                TbCost.Text = lowCost.ToString("F2");
+                TxtCost.Text = lowCost.ToString("F2") + " руб.";
                 TxtAmount.Text = Convert.ToInt32(Math.Truncate(amountFilletLitres)).ToString() + " л.";
 
             }
@@ -467,7 +499,7 @@ namespace FillingColumn
         /// <param name="e"></param>
         private void CmbTypeOfPayment_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (CmbTypeOfPayment.SelectedValue.ToString() == "Банковской картой")
+            if (CmbTypeOfPayment.SelectedValue?.ToString() == "Банковской картой")
             {
                 BtnEnterDataOfCard.Visibility = Visibility.Visible;
             }

@@ -38,13 +38,15 @@ namespace FillingColumn
                 socket.Send(data);
                 data = new byte[256];
                 StringBuilder builder = new StringBuilder();
+                Decoder decoder = Encoding.UTF8.GetDecoder();
+                char[] chars = new char[Encoding.UTF8.GetMaxCharCount(data.Length)];
                 int bytes = 0;
                 do
                 {
                     bytes = socket.Receive(data, data.Length, 0);
-                    builder.Append(Encoding.UTF8.GetString(data, 0, bytes));
+                    builder.Append(chars, 0, decoder.GetChars(data, 0, bytes, chars, 0));
                 }
-                while (socket.Available > 0);
+                while (bytes > 0);
                 Helper.CurrentGasStation = JsonConvert.DeserializeObject<RootDataOfGasStation>(builder.ToString());
                 socket.Shutdown(SocketShutdown.Both);
                 socket.Close();
