@@ -15,10 +15,10 @@ namespace FillingColumn
         public AddDataOfCardWindow()
         {
             this.InitializeComponent();
-            var ints = new List<CardIssuer>();
-            ints.Add(new CardIssuer { NameCardIssuer = "Visa", CardIssuerID = 2 });
-            ints.Add(new CardIssuer { NameCardIssuer = "Master Card", CardIssuerID = 1 });
-            CmbCardIssuer.ItemsSource = ints;
+            var cardIssuers = new List<CardIssuer>();
+            cardIssuers.Add(new CardIssuer { NameCardIssuer = "Visa", CardIssuerID = 2 });
+            cardIssuers.Add(new CardIssuer { NameCardIssuer = "Master Card", CardIssuerID = 1 });
+            CmbCardIssuer.ItemsSource = cardIssuers;
         }
 
         private void BtnAddCardData_Click(object sender, RoutedEventArgs e)
