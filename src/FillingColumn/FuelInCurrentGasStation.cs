@@ -21,6 +21,6 @@ namespace FillingColumn
         /// <summary>
         /// Наименование топлива и цена. Строка
         /// </summary>
-        public string NameAndPriceFuel => NameFuelType + " - " + (Price.ToString("F2")) + " руб.";
+        public string NameAndPriceFuel => NameFuelType + " - " + Price.ToString("F2") + " руб.";
     }
 }

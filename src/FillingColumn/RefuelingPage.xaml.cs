@@ -271,7 +271,7 @@ namespace FillingColumn
                     double amountFilletLitres = Convert.ToDouble(SavingCard.Balance) / CurrentFuel.Price;
                     double lowCost = Math.Truncate(amountFilletLitres) * CurrentFuel.Price;
 
-                    bool isCreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1) != null ? true : false;
+                    bool isCreditCard = Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1) != null;
                     decimal amountRub = cost - SavingCard.Balance;
                     if (Helper.FindCar.CardOfCars.FirstOrDefault(x => x.IDCardType == 1)?.Balance < amountRub)
                     {
